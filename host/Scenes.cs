@@ -279,7 +279,7 @@ namespace Host
             {
                 GameObject wave = Obj("wave", attack, active: false);
                 Add(wave, new Animator());
-                Add(attack, new EnemyAttackWave { wave = wave, attackDamage = 15, distanceToAttack = 6, preloadTime = 0.5f, explosionStrength = 5, explosionRadius = 4, attackSound = Clip("wave") });
+                Add(attack, new EnemyAttackWave { wave = wave, attackDamage = 15, distanceToAttack = 6, preloadTime = 0.5f, explosionStrength = 20, explosionRadius = 4, attackSound = Clip("wave") });
             }
             Add(monster, new EnemyHealth { coin = coin, fuelBarrel = fuel, effect = effect, puff = Clip("puff"), flat = Clip("flat"), startingHealth = 20 + 20 * type, scoreValue = 10 * type, flatValue = 5 });
             Add(monster, new EnemyMovement());

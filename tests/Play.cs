@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Host;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,10 +12,13 @@ using Xunit;
 public static class Play
 {
     static StringWriter output = new StringWriter();
+    static int seen;
 
     public static void Start(string prefs = "")
     {
         File.WriteAllText("PlayerPrefs.txt", prefs.Replace(' ', '\n'));
+        output.GetStringBuilder().Clear();
+        seen = 0;
         Console.SetOut(output);
         Game.Start();
     }
@@ -31,15 +35,17 @@ public static class Play
         Do("click Start", "wait 0.1");
     }
 
-    // Runs the commands and returns what they printed.
+    // Runs the commands and returns what was printed since the last call.
     public static string Do(params string[] commands)
     {
-        output.GetStringBuilder().Clear();
         foreach (string command in commands) Game.Run(command);
-        return output.ToString();
+        string printed = output.ToString().Substring(seen);
+        seen += printed.Length;
+        return printed;
     }
 
     public static GameObject Find(string name) => Engine.Find(name);
+    public static GameObject[] All(string name) => Engine.Scene(false).Where(go => go.name == name).ToArray();
     public static T Get<T>(string name) => Engine.Find(name).GetComponent<T>();
     public static string Text(string name) => Find(name).GetComponentInChildren<Text>().text;
     public static int Pref(string key) => PlayerPrefs.GetInt(key);
