@@ -85,7 +85,7 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> Scene(bool includeInactive) => roots.ToList().SelectMany(go => go.Tree(includeInactive));
         internal static IEnumerable<MonoBehaviour> Behaviours(GameObject go) => go.Tree(false).SelectMany(g => g.components.OfType<MonoBehaviour>());
-        static IEnumerable<T> Live<T>() => Scene(false).SelectMany(go => go.components.OfType<T>()).ToList();
+        static List<T> Live<T>() => Scene(false).SelectMany(go => go.components.OfType<T>()).ToList();
         static bool Running(MonoBehaviour mb) => mb.enabled && mb.gameObject.activeInHierarchy;
 
         internal static object Send(MonoBehaviour mb, string method, params object[] args)
@@ -304,7 +304,7 @@ namespace UnityEngine
             }
         }
 
-        internal static List<BoxCollider> Colliders() => Live<BoxCollider>().ToList();
+        internal static List<BoxCollider> Colliders() => Live<BoxCollider>();
 
         static bool Overlap(BoxCollider a, BoxCollider b)
         {
