@@ -85,7 +85,7 @@ namespace UnityEngine
 
         internal static IEnumerable<GameObject> Scene(bool includeInactive) => roots.ToList().SelectMany(go => go.Tree(includeInactive));
         internal static IEnumerable<MonoBehaviour> Behaviours(GameObject go) => go.Tree(false).SelectMany(g => g.components.OfType<MonoBehaviour>());
-        static List<T> Live<T>() => Scene(false).SelectMany(go => go.components.OfType<T>()).ToList();
+        internal static List<T> Live<T>() => Scene(false).SelectMany(go => go.components.OfType<T>()).ToList();
         static bool Running(MonoBehaviour mb) => mb.enabled && mb.gameObject.activeInHierarchy;
 
         internal static object Send(MonoBehaviour mb, string method, params object[] args)
@@ -304,8 +304,6 @@ namespace UnityEngine
             }
         }
 
-        internal static List<BoxCollider> Colliders() => Live<BoxCollider>();
-
         static bool Overlap(BoxCollider a, BoxCollider b)
         {
             Vector3 amin = a.min, amax = a.max, bmin = b.min, bmax = b.max;
@@ -320,7 +318,7 @@ namespace UnityEngine
                 body.transform.position += body.velocity * frameTime;
                 body.velocity *= 0.9f;
             }
-            List<BoxCollider> boxes = Colliders();
+            List<BoxCollider> boxes = Live<BoxCollider>();
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             for (int i = 0; i < boxes.Count; i++)
                 for (int j = i + 1; j < boxes.Count; j++)
@@ -348,10 +346,11 @@ namespace UnityEngine
             hitInfo = default;
             Vector3 d = ray.direction.normalized;
             float[] origin = { ray.origin.x, ray.origin.y, ray.origin.z }, way = { d.x, d.y, d.z };
-            foreach (BoxCollider box in Engine.Colliders())
+            foreach (BoxCollider box in Engine.Live<BoxCollider>())
             {
                 if ((layerMask & 1 << box.gameObject.layer) == 0) continue;
-                float[] lo = { box.min.x, box.min.y, box.min.z }, hi = { box.max.x, box.max.y, box.max.z };
+                Vector3 min = box.min, max = box.max;
+                float[] lo = { min.x, min.y, min.z }, hi = { max.x, max.y, max.z };
                 float near = float.NegativeInfinity, far = float.PositiveInfinity;
                 for (int k = 0; k < 3; k++)
                 {
