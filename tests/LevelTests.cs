@@ -147,6 +147,11 @@ public class LevelTests
         Assert.Contains("Flurry event Quit game Wave=1, Health=99", shown);
         Assert.Contains("Loading scene Main_menu", shown);
         Assert.Equal(100, Pref("damage1"));
+        Do("wait 0.1");
+        Assert.Equal(1, Time.timeScale);
+        Level("sounds=1");
+        Do("click Pause", "click Resume");
+        Assert.Equal(0, Find("car").GetComponent<AudioSource>().volume);
     }
 
     [Fact]

@@ -34,7 +34,7 @@ public class Joystick : MonoBehaviour {
         if (PlayerPrefs.GetInt("controls") <= 0)
         {
 
-            anim.animation["run"].speed = 1;
+            anim["run"].speed = 1;
             joystick.SetActive(false);
             this.GetComponent<Joystick>().enabled = false;
         }
@@ -180,8 +180,8 @@ public class Joystick : MonoBehaviour {
             anim.Play("run");
 
             // Control animations speed
-            anim.animation["run"].speed = movement.magnitude * speed;
-            audios.pitch = Mathf.Lerp(audio.pitch, 1.2f, 0.15f);
+            anim["run"].speed = movement.magnitude * speed;
+            audios.pitch = Mathf.Lerp(audios.pitch, 1.2f, 0.15f);
         }
 
         else
@@ -193,9 +193,9 @@ public class Joystick : MonoBehaviour {
             anim.enabled = false;
 
             // Set idle position
-            anim.animation["run"].speed = 1;
+            anim["run"].speed = 1;
 
-            audios.pitch = Mathf.Lerp(audio.pitch, 1f, 0.15f);
+            audios.pitch = Mathf.Lerp(audios.pitch, 1f, 0.15f);
         }
 	
 	}

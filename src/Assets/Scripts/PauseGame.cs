@@ -54,7 +54,7 @@ public class PauseGame : MonoBehaviour
 
         FlurryAndroid.logEvent("Resume");
         Time.timeScale = 1;
-        engine.volume = 1;
+        engine.volume = PlayerPrefs.GetInt("sounds") == 1 ? 0 : 1;
     }
 
     public void ToMenu()

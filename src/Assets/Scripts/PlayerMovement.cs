@@ -99,12 +99,12 @@ public class PlayerMovement : MonoBehaviour
                     playerRigidbody.MoveRotation(newRotatione);
                     playerRigidbody.MovePosition(transform.position + movement);
 
-                    audios.pitch = Mathf.Lerp(audio.pitch, 1.2f, 0.15f);
+                    audios.pitch = Mathf.Lerp(audios.pitch, 1.2f, 0.15f);
 
                 }
                 else
                 {
-                    audios.pitch = Mathf.Lerp(audio.pitch, 1f, 0.15f);
+                    audios.pitch = Mathf.Lerp(audios.pitch, 1f, 0.15f);
                     anim.enabled = false;
                 }
             }
@@ -116,7 +116,7 @@ public class PlayerMovement : MonoBehaviour
         }
         else
         {
-            audios.pitch = Mathf.Lerp(audio.pitch, 1f, 0.15f);
+            audios.pitch = Mathf.Lerp(audios.pitch, 1f, 0.15f);
             anim.enabled = false;
             //Take some fuel;
             playerFuel.TakeFuel(Time.deltaTime / fuelTimes * playerFuel.fuelSpeed);
